@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CarAudioController : MonoBehaviour
+{
+    public float MaxFuel;
+    public float currentFuel;
+}
