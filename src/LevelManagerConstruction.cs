@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 public class LevelManagerConstruction : MonoBehaviour
 {
-    string packageName;
+    string packageName = global::MainMenu.Packge_name;
 
     public Text objtext;
     public GameObject Player, Arrow, cameraButton;
@@ -23,7 +23,7 @@ public class LevelManagerConstruction : MonoBehaviour
     public LookAt Script;
 
     public AudioSource Gameplay;
-    AudioSource[] allSources;
+    AudioSource[] allSources = new AudioSource[0];
     void Start()
     {
         transform.GetChild(PlayerPrefs.GetInt("selectedIndex") - 1).gameObject.SetActive(true);

@@ -21,7 +21,7 @@ public class MainMenu : MonoBehaviour
     public static bool MainMenuAdd;
 
     int z = 0;
-    string Packge_name = "com.CALLATRO.drive.airport.trucks";
+    public const string Packge_name = "com.CALLATRO.drive.airport.trucks";
 
     void Start()
     {        
