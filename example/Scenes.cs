@@ -37,11 +37,11 @@ public static class Scenes
         LoadingScreen loading = menu.LoadingPanel.AddComponent<LoadingScreen>();
         loading.loadingImage = menu.loadingImage = menu.LoadingPanel.AddComponent<Image>();
         Set(loading, "speed", 100f);
-        // Level 1's button stands outside LevelUnlock; child i of LevelUnlock is level i + 2, its lock as child 0.
-        Transform locked = Make("LockedLevels", menu.LevelSelectionPanel.transform).AddComponent<LevelUnlock>().transform;
+        // Child i of LevelUnlock is level i + 1's button, its lock as child 0.
+        Transform levels = Make("Levels", menu.LevelSelectionPanel.transform).AddComponent<LevelUnlock>().transform;
         menu.btns = Enumerable.Range(1, 10).Select(level =>
         {
-            GameObject button = Make("Level" + level, level == 1 ? menu.LevelSelectionPanel.transform : locked);
+            GameObject button = Make("Level" + level, levels);
             Make("Lock" + level, button.transform, active: false);
             button.AddComponent<Image>();
             return button.AddComponent<Button>();

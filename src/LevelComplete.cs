@@ -180,6 +180,6 @@ public class LevelComplete : MonoBehaviour
         LevelCompleteSound.enabled = true;
         LevelCompleteSound.Play();
         ConsoliAds.Instance.ShowInterstitial(2);
-        GameAnalytics.NewProgressionEvent(GAProgressionStatus.Start , "LevelComplete gameplay");
+        GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete , "LevelComplete gameplay");
     }
 }

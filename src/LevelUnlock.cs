@@ -18,7 +18,7 @@ public class LevelUnlock : MonoBehaviour
 
         int giGetLvl = PlayerPrefs.GetInt("LevelComplete");
 
-        for (int i = giGetLvl-1; i < 9; i++)
+        for (int i = giGetLvl; i < 10; i++)
         {
             buttons[i].GetComponent<UnityEngine.UI.Button>().interactable = false;
             buttons[i].transform.GetChild(0).gameObject.SetActive(true);

@@ -50,7 +50,7 @@ public class MainMenu : MonoBehaviour
     void Update()
     {
 
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             ConsoliAds.Instance.ShowInterstitial(1);
             GameAnalytics.NewProgressionEvent(GAProgressionStatus.Start, "exit interstatial");
@@ -63,11 +63,11 @@ public class MainMenu : MonoBehaviour
         for (int i = 0; i < 10; i++)
         {
             image = btns[i].GetComponent<Image>();
-            image.color = new Color(255, 255, 255, 255);
+            image.color = new Color(1, 1, 1, 1);
             if (i == index)
             {
                 image = btns[index].GetComponent<Image>();
-                image.color = new Color(236, 216, 0, 255);
+                image.color = new Color(236 / 255f, 216 / 255f, 0, 1);
             }
         }
     }

@@ -6,6 +6,7 @@ namespace GameAnalyticsSDK
     public enum GAProgressionStatus
     {
         Start = 1,
+        Complete = 2,
     }
 
     public static class GameAnalytics

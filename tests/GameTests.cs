@@ -92,7 +92,7 @@ public class GameTests
         Lines("call ActivatePanels LevelSelectionPanel", "call OnbtnClicked 3");
         for (int level = 1; level <= 10; level++)
         {
-            Assert.Equal(level == 4 ? new Color(236, 216, 0, 255) : new Color(255, 255, 255, 255), Get<Image>("Level" + level).color);
+            Assert.Equal(level == 4 ? new Color(236 / 255f, 216 / 255f, 0, 1) : new Color(1, 1, 1, 1), Get<Image>("Level" + level).color);
         }
     }
 
