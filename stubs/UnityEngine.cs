@@ -235,8 +235,6 @@ namespace UnityEngine
     {
         public static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
 
-        public static bool GetKey(KeyCode key) => held.Contains(key);
-
         // The host holds a key for one frame, so it is down on that frame alone.
         public static bool GetKeyDown(KeyCode key) => held.Contains(key);
     }
