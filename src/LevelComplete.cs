@@ -14,13 +14,13 @@ public class LevelComplete : MonoBehaviour
     bool Startcollect;
     public AudioSource LevelCompleteSound;
     AudioSource[] allSources;
-    int totalevelsPlayed;
+    int unlockedLevel;
     private void Start()
     {
         MainMenu.MainMenuAdd = true;
         Startcollect = true;
         // Stored progress is read once. PlayerPrefs returns 0 when the key is absent.
-        totalevelsPlayed = PlayerPrefs.GetInt("LevelComplete");
+        unlockedLevel = PlayerPrefs.GetInt("LevelComplete");
         // The banner stays hidden during play.
         ConsoliAds.Instance.HideBanner();
     }
@@ -43,7 +43,7 @@ public class LevelComplete : MonoBehaviour
                 Time.timeScale = 0;
                 // Progress is written only when the selected level equals the stored progress, so
                 // replaying an earlier level leaves it untouched.
-                if (PlayerPrefs.GetInt("selectedIndex") == totalevelsPlayed)
+                if (PlayerPrefs.GetInt("selectedIndex") == unlockedLevel)
                 {
                     if (PlayerPrefs.GetInt("selectedIndex") == 9)
                     {
@@ -70,7 +70,7 @@ public class LevelComplete : MonoBehaviour
             levelCompleteDialog.SetActive(true);
             MuteSound();
             Time.timeScale = 0;
-            if (PlayerPrefs.GetInt("selectedIndex") == totalevelsPlayed)
+            if (PlayerPrefs.GetInt("selectedIndex") == unlockedLevel)
             {
                 PlayerPrefs.SetInt("LevelComplete", 4);
             }
@@ -91,7 +91,7 @@ public class LevelComplete : MonoBehaviour
                 levelCompleteDialog.SetActive(true);
                 MuteSound();
                 Time.timeScale = 0;
-                if (PlayerPrefs.GetInt("selectedIndex") == totalevelsPlayed)
+                if (PlayerPrefs.GetInt("selectedIndex") == unlockedLevel)
                 {
                     if (PlayerPrefs.GetInt("selectedIndex") == 4)
                     {
@@ -124,7 +124,7 @@ public class LevelComplete : MonoBehaviour
                 levelCompleteDialog.SetActive(true);
                 MuteSound();
                 Time.timeScale = 0;
-                if (PlayerPrefs.GetInt("selectedIndex") == totalevelsPlayed)
+                if (PlayerPrefs.GetInt("selectedIndex") == unlockedLevel)
                 {
                     PlayerPrefs.SetInt("LevelComplete", 6);
                 }
@@ -142,7 +142,7 @@ public class LevelComplete : MonoBehaviour
             levelCompleteDialog.SetActive(true);
             MuteSound();
             Time.timeScale = 0;
-            if (PlayerPrefs.GetInt("selectedIndex") == totalevelsPlayed)
+            if (PlayerPrefs.GetInt("selectedIndex") == unlockedLevel)
             {
                 PlayerPrefs.SetInt("LevelComplete", 7);
             }
@@ -158,7 +158,7 @@ public class LevelComplete : MonoBehaviour
             levelCompleteDialog.SetActive(true);
             MuteSound();
             Time.timeScale = 0;
-            if (PlayerPrefs.GetInt("selectedIndex") == totalevelsPlayed)
+            if (PlayerPrefs.GetInt("selectedIndex") == unlockedLevel)
             {
                 PlayerPrefs.SetInt("LevelComplete", 9);
             }

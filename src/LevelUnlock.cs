@@ -16,9 +16,9 @@ public class LevelUnlock : MonoBehaviour
             button.transform.GetChild(0).gameObject.SetActive(false);
         }
 
-        int giGetLvl = PlayerPrefs.GetInt("LevelComplete");
+        int unlockedLevel = PlayerPrefs.GetInt("LevelComplete");
 
-        for (int i = giGetLvl; i < 10; i++)
+        for (int i = unlockedLevel; i < 10; i++)
         {
             buttons[i].GetComponent<UnityEngine.UI.Button>().interactable = false;
             buttons[i].transform.GetChild(0).gameObject.SetActive(true);
